@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Text.RegularExpressions;
 
 namespace FileToHex {
     class Program {
@@ -22,7 +23,9 @@ namespace FileToHex {
             try {
                 var bytes = File.ReadAllBytes(origin);
 
-                var file = "char " + Path.GetFileName(origin) + "[" + bytes.Length + "] = {\n";
+                // The array name: "_" before a leading digit and for each character a C name can't hold.
+                var name = Regex.Replace(Path.GetFileName(origin), "^(?=[0-9])|[^A-Za-z0-9_]", "_");
+                var file = "char " + name + "[" + bytes.Length + "] = {\n";
                 // Each byte takes five characters ("0xHH,"), the last has no comma, and a newline
                 // follows every full ten except at the very end, so 25 bytes need 125 - 1 + 2 =
                 // 126 chars. An empty file gives a negative size here, which throws and is
@@ -74,6 +77,7 @@ namespace FileToHex {
             } catch (Exception e) {
 
                 Console.WriteLine("Error: " + e.Message);
+                Environment.ExitCode = 1;
 
                 // Waits for input so the error stays visible before the console closes.
                 Console.Read();

@@ -6,7 +6,7 @@ using Xunit;
 namespace FileToHex {
     public class ProgramTests : IDisposable {
         static readonly byte[] Input = { 0x00, 0x01, 0x7F, 0x80, 0xAB, 0x10, 0x20, 0x30, 0x40, 0xFE, 0xFF };
-        const string Expected = "char data.bin[11] = {\n0x00,0x01,0x7F,0x80,0xAB,0x10,0x20,0x30,0x40,0xFE,\n0xFF};";
+        const string Expected = "char _1_data_bin[11] = {\n0x00,0x01,0x7F,0x80,0xAB,0x10,0x20,0x30,0x40,0xFE,\n0xFF};";
 
         readonly string folder = Directory.CreateTempSubdirectory("FileToHex").FullName;
 
@@ -15,7 +15,7 @@ namespace FileToHex {
         }
 
         string InputFile() {
-            var path = Path.Combine(folder, "data.bin");
+            var path = Path.Combine(folder, "1-data.bin");
             File.WriteAllBytes(path, Input);
             return path;
         }
