@@ -25,7 +25,7 @@ namespace FileToHex {
 
                 // The array name: "_" before a leading digit and for each character a C name can't hold.
                 var name = Regex.Replace(Path.GetFileName(origin), "^(?=[0-9])|[^A-Za-z0-9_]", "_");
-                var file = "char " + name + "[" + bytes.Length + "] = {\n";
+                var declaration = "char " + name + "[" + bytes.Length + "] = {\n";
                 // Each byte takes five characters ("0xHH,"), the last has no comma, and a newline
                 // follows every full ten except at the very end, so 25 bytes need 125 - 1 + 2 =
                 // 126 chars. An empty file gives a negative size here, which throws and is
@@ -64,7 +64,7 @@ namespace FileToHex {
                 hexArray[(5 * (bytes.Length - 1)) + 2 + linebreaks] = hex[0];
                 hexArray[(5 * (bytes.Length - 1)) + 3 + linebreaks] = hex[1];
 
-                var fileContent = file + new string(hexArray) + "};";
+                var fileContent = declaration + new string(hexArray) + "};";
 
                 if (File.Exists(destination)) {
                     File.Delete(destination);
